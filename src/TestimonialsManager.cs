@@ -138,9 +138,7 @@ namespace Telerik.Testimonials
 
 			ImagesHelper.SaveImageToStream(image, outStream, contentType);
 
-			// GetBuffer returns the whole internal buffer, which can be longer than the bytes
-			// actually written.
-			return outStream.GetBuffer();
+			return outStream.ToArray();
 		}
 
 		/// <summary>
@@ -160,7 +158,7 @@ namespace Telerik.Testimonials
 			ImagesHelper.SaveImageToStream(image, outStream, imageContent.MimeType);
 
 			// update the image
-			imageContent.Content = outStream.GetBuffer();
+			imageContent.Content = outStream.ToArray();
 
 			libraryManager.SaveContent(imageContent);
 		}
