@@ -13,7 +13,7 @@ namespace Telerik.Testimonials.Tests
 {
 	public class ModuleTests
 	{
-		private static byte[] Png(int width, int height)
+		internal static byte[] Png(int width, int height)
 		{
 			using (Bitmap bitmap = new Bitmap(width, height))
 			using (MemoryStream stream = new MemoryStream())

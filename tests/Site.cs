@@ -26,7 +26,7 @@ namespace Telerik.Testimonials.Tests
 		public Site()
 		{
 			Port = FreePort();
-			server = Process.Start(new ProcessStartInfo("setsid", "bash example/run " + Port) { WorkingDirectory = Root, UseShellExecute = false });
+			server = Process.Start(new ProcessStartInfo("bash", "example/run " + Port) { WorkingDirectory = Root, UseShellExecute = false });
 			client.BaseAddress = new Uri("http://127.0.0.1:" + Port + "/");
 			client.Timeout = TimeSpan.FromMinutes(3);
 			for (DateTime end = DateTime.Now.AddMinutes(5); ; Thread.Sleep(1000))

@@ -72,16 +72,6 @@ namespace Telerik.Testimonials.Tests
 			return site.Post("Admin.aspx", settings, new Dictionary<string, string> { { "moderateNewTestimonials", on ? "on" : null }, { "saveBtn", "Save" } });
 		}
 
-		private static byte[] Png(int width, int height)
-		{
-			using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(width, height))
-			using (MemoryStream stream = new MemoryStream())
-			{
-				bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
-				return stream.ToArray();
-			}
-		}
-
 		[Fact]
 		public void ListShowsTheChosenViewMode()
 		{
@@ -132,7 +122,7 @@ namespace Telerik.Testimonials.Tests
 		public void SubmittedTestimonialShowsWithItsPictureResized()
 		{
 			string title = Token();
-			string answer = Submit(title, "", Png(200, 100));
+			string answer = Submit(title, "", ModuleTests.Png(200, 100));
 
 			Assert.Contains("Thank you for your testimonial.", answer);
 			Assert.DoesNotContain("submitButton", answer);
