@@ -124,9 +124,10 @@ namespace Telerik.Testimonials.WebControls
 			string tempFolder = Page.Server.MapPath(ConfigHelper.Handler.TempFolder);
 			Directory.CreateDirectory(tempFolder);
 			string tempName = Guid.NewGuid().ToString("N");
+			string tempFile = Path.Combine(tempFolder, tempName + ".txt");
 			string contentType = picture.PostedFile.ContentType;
-			Utils.EncodeWithString(picture.PostedFile.InputStream, contentType, Path.Combine(tempFolder, tempName + ".txt"));
-			byte[] image = Utils.GetBynaryData(Path.Combine(tempFolder, tempName + ".txt"));
+			Utils.EncodeWithString(picture.PostedFile.InputStream, contentType, tempFile);
+			byte[] image = Utils.GetBynaryData(tempFile);
 			Utils.DeleteTempFiles(tempFolder, tempName);
 
 			return Manager.UploadImage(tempName, image, Path.GetExtension(picture.FileName), contentType, false);
