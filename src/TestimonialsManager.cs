@@ -131,12 +131,15 @@ namespace Telerik.Testimonials
 			int height = width * image.Height / image.Width;
 			if (image.Width > width)
 			{
-				image = ImagesHelper.GenerateThumbnail(width, height, image, true, true);
+				Image thumbnail = ImagesHelper.GenerateThumbnail(width, height, image, true, true);
+				image.Dispose();
+				image = thumbnail;
 			}
 
 			MemoryStream outStream = new MemoryStream();
 
 			ImagesHelper.SaveImageToStream(image, outStream, contentType);
+			image.Dispose();
 
 			return outStream.ToArray();
 		}
@@ -151,11 +154,14 @@ namespace Telerik.Testimonials
 			int height = width * image.Height / image.Width;
 			if (image.Width > width)
 			{
-				image = ImagesHelper.GenerateThumbnail(width, height, image, true, true);
+				Image thumbnail = ImagesHelper.GenerateThumbnail(width, height, image, true, true);
+				image.Dispose();
+				image = thumbnail;
 			}
 
 			MemoryStream outStream = new MemoryStream();
 			ImagesHelper.SaveImageToStream(image, outStream, imageContent.MimeType);
+			image.Dispose();
 
 			// update the image
 			imageContent.Content = outStream.ToArray();

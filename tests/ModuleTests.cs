@@ -1,13 +1,19 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Web.UI;
+using System.Web.UI.WebControls;
 using Telerik.Cms.Engine;
 using Telerik.Libraries;
 using Telerik.Testimonials.Configuration;
 using Telerik.Testimonials.WebControls;
 using Telerik.Testimonials.WebControls.Admin;
+using Telerik.Testimonials.WebControls.Tags;
+using Telerik.Web.UI;
 using Xunit;
+using Image = System.Drawing.Image;
 
 namespace Telerik.Testimonials.Tests
 {
@@ -27,6 +33,24 @@ namespace Telerik.Testimonials.Tests
 		{
 			using (Image decoded = Image.FromStream(new MemoryStream(image)))
 				return decoded.Size;
+		}
+
+		private class View : TestimonialsView
+		{
+			public void Fill(Control container, IContent item)
+			{
+				SetViewMode(container, item);
+			}
+		}
+
+		private class TagEditor : TestimonialsTagEditor
+		{
+			public object Postback(object controlState)
+			{
+				LoadControlState(controlState);
+				EnsureChildControls();
+				return SaveControlState();
+			}
 		}
 
 		[Fact]
@@ -110,6 +134,32 @@ namespace Telerik.Testimonials.Tests
 			byte[] stored = (byte[])manager.LManager.GetContent(id).Content;
 			Assert.Equal(new Size(60, 30), SizeOf(stored));
 			Assert.Equal(0x82, stored[stored.Length - 1]);
+		}
+
+		[Fact]
+		public void ViewShowsAnItemSavedWithoutSummary()
+		{
+			IContent item = new ContentItem(Guid.NewGuid());
+			item.Content = "Very good";
+			foreach (TestimonialsView.TestimonialViewMode mode in new[] { TestimonialsView.TestimonialViewMode.Summary, TestimonialsView.TestimonialViewMode.ContentAndSummary })
+			{
+				RepeaterItem container = new RepeaterItem(0, ListItemType.Item);
+				container.Controls.Add(new Label { ID = "summary" });
+				new View { ViewMode = mode }.Fill(container, item);
+				Assert.Equal(string.Empty, ((Label)container.FindControl("summary")).Text);
+			}
+		}
+
+		[Fact]
+		public void TagEditorKeepsTheTagsRestoredOnPostback()
+		{
+			Guid id = Guid.NewGuid();
+			new TestimonialsManager().SaveTags(id, new[] { "alpha" });
+			TagEditor editor = new TagEditor { ContentId = id };
+			editor.ControlTemplate = new CompiledTemplateBuilder(container => container.Controls.Add(new CheckBoxOrderList { ID = "tagsList" }));
+
+			object[] state = (object[])editor.Postback(new object[] { null, new List<string> { "alpha" }, id });
+			Assert.Equal(new[] { "alpha" }, (List<string>)state[1]);
 		}
 	}
 }

@@ -240,9 +240,7 @@ namespace Telerik.Testimonials.WebControls
                 case TestimonialViewMode.Summary:
                     if (summaryContainer != null)
                     {
-                        // This throws if the item has no Summary metadata, because ToString is
-                        // called on the result directly.
-                        summaryContainer.Text = contentItem.GetMetaData("Summary").ToString();
+                        summaryContainer.Text = contentItem.GetMetaData("Summary") as string;
                     }
                     this.SetPanelVisibility(summaryPanel, true);
                     this.SetPanelVisibility(contentPanel, false);
@@ -255,7 +253,7 @@ namespace Telerik.Testimonials.WebControls
                     }
                     if (summaryContainer != null)
                     {
-                        summaryContainer.Text = contentItem.GetMetaData("Summary").ToString();
+                        summaryContainer.Text = contentItem.GetMetaData("Summary") as string;
                     }
                     this.SetPanelVisibility(summaryPanel, true);
                     this.SetPanelVisibility(contentPanel, true);

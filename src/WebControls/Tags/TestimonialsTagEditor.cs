@@ -134,13 +134,14 @@ namespace Telerik.Testimonials.WebControls.Tags
         {
             this.container = new TestimonialsTagEditorContainer(this);
             this.ControlTemplate.InstantiateIn(container);
-            // Tags restored from control state are kept. When contentId is set, the stored tags
-            // are added after them, so a name can appear twice.
+            // Tags restored from control state are kept. Otherwise, when contentId is set, the
+            // stored tags are loaded.
+            bool restored = tags != null;
             if (tags == null)
             {
                 tags = new List<string>();
             }
-            if (contentId != Guid.Empty)
+            if (contentId != Guid.Empty && !restored)
             {
                 IList storedTags = this.Manager.GetTags(contentId);
                 foreach (ITag tag in storedTags)
