@@ -136,17 +136,16 @@ namespace Telerik.Testimonials.WebControls.Tags
             this.ControlTemplate.InstantiateIn(container);
             // Tags restored from control state are kept. Otherwise, when contentId is set, the
             // stored tags are loaded.
-            bool restored = tags != null;
             if (tags == null)
             {
                 tags = new List<string>();
-            }
-            if (contentId != Guid.Empty && !restored)
-            {
-                IList storedTags = this.Manager.GetTags(contentId);
-                foreach (ITag tag in storedTags)
+                if (contentId != Guid.Empty)
                 {
-                    tags.Add(tag.TagName);
+                    IList storedTags = this.Manager.GetTags(contentId);
+                    foreach (ITag tag in storedTags)
+                    {
+                        tags.Add(tag.TagName);
+                    }
                 }
             }
 
