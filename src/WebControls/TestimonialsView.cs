@@ -289,7 +289,7 @@ namespace Telerik.Testimonials.WebControls
                     Guid imageId = (Guid)obj;
                     if (imageId != Guid.Empty)
                     {
-                        IContent pictureContent = ((ContentManager)testimonialsManager.LManager).GetContent(imageId);
+                        IContent pictureContent = testimonialsManager.LManager.GetContent(imageId);
                         if (pictureContent != null)
                         {
                             // The image URL is the picture's content URL with the provider's

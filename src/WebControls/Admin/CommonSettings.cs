@@ -121,7 +121,7 @@ namespace Telerik.Testimonials.WebControls.Admin
         private void SaveButton_Command(object sender, CommandEventArgs e)
         {
             // The moderation setting is written to the provider before Save subscribers are told.
-            Manager.ModerateNewTestimonials = (bool)container.ModerateTestimonials.Checked;
+            Manager.ModerateNewTestimonials = container.ModerateTestimonials.Checked;
             this.OnSave(e);
         }
 
