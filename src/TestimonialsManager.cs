@@ -97,9 +97,7 @@ namespace Telerik.Testimonials
 		{
 			ILibrary library = EnsureLibraryForModule();
 
-			Guid id = LManager.UploadFile(buffer, imageName, fileExtension, mimeType, buffer.Length, library, overwrite).ID;
-
-			return id;
+			return LManager.UploadFile(buffer, imageName, fileExtension, mimeType, buffer.Length, library, overwrite).ID;
 		}
 
 		/// <summary>
@@ -116,8 +114,7 @@ namespace Telerik.Testimonials
 				buffer[counter++] = (byte)b;
 			}
 
-			Guid id = UploadImage(imageName, buffer, fileExtension, mimeType, overwrite);
-			return id;
+			return UploadImage(imageName, buffer, fileExtension, mimeType, overwrite);
 		}
 
 		/// <summary>

@@ -47,9 +47,7 @@ namespace Telerik.Testimonials
 
 		public override Control CreateControlPanel(TemplateControl parent)
 		{
-			ControlPanel panel = new ControlPanel();
-
-			return panel;
+			return new ControlPanel();
 		}
 	}
 }

@@ -294,8 +294,7 @@ namespace Telerik.Testimonials.WebControls
                         {
                             // The image URL is the picture's content URL with the provider's
                             // content extension appended.
-                            string pathToImage = pictureContent.Url + testimonialsManager.LManager.Provider.ContentExtension;
-                            img.ImageUrl = pathToImage;
+                            img.ImageUrl = pictureContent.Url + testimonialsManager.LManager.Provider.ContentExtension;
                         }
                         else
                         {
