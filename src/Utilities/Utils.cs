@@ -47,7 +47,7 @@ namespace Telerik.Testimonials.Utilities
 		/// Reverse of EncodeWithString: reads Base64 text back into bytes. Throws FormatException
 		/// if the file is not valid Base64.
 		/// </summary>
-		public static byte[] GetBynaryData(string inputFileName)
+		public static byte[] GetBinaryData(string inputFileName)
 		{
 			// Read the encoded file back out...
 			StreamReader inFile;

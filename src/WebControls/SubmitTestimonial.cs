@@ -127,7 +127,7 @@ namespace Telerik.Testimonials.WebControls
 			string tempFile = Path.Combine(tempFolder, tempName + ".txt");
 			string contentType = picture.PostedFile.ContentType;
 			Utils.EncodeWithString(picture.PostedFile.InputStream, contentType, tempFile);
-			byte[] image = Utils.GetBynaryData(tempFile);
+			byte[] image = Utils.GetBinaryData(tempFile);
 			Utils.DeleteTempFiles(tempFolder, tempName);
 
 			return Manager.UploadImage(tempName, image, Path.GetExtension(picture.FileName), contentType, false);

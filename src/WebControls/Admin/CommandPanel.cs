@@ -86,13 +86,13 @@ namespace Telerik.Testimonials.WebControls.Admin
 			//Text controls
 			Dictionary<string, Control> textControls = container.FindControls<ITextControl>();
 
-			ITextControl allTesimonialsCount = GetControl(textControls, "allTestimonialsCount") as ITextControl;
+			ITextControl allTestimonialsCount = GetControl(textControls, "allTestimonialsCount") as ITextControl;
 
-			if(allTesimonialsCount != null)
+			if(allTestimonialsCount != null)
 			{
 				// The counts use the same "Visible" filter expressions that button_Command
 				// applies, so each count matches the list it opens.
-				allTesimonialsCount.Text = "(" + manager.ContentCount().ToString() + ")";
+				allTestimonialsCount.Text = "(" + manager.ContentCount().ToString() + ")";
 			}
 
 			ITextControl forReviewCount = GetControl(textControls, "forReviewCount") as ITextControl;
@@ -152,10 +152,10 @@ namespace Telerik.Testimonials.WebControls.Admin
 		private void BindTagList(Repeater repeater, TestimonialsManager manager)
 		{
 			// All tags, sorted ascending by TagName.
-			IList TagList = manager.GetTags(string.Empty, "TagName", false);
-			if (TagList != null)
+			IList tagList = manager.GetTags(string.Empty, "TagName", false);
+			if (tagList != null)
 			{
-				repeater.DataSource = TagList;
+				repeater.DataSource = tagList;
 				// The handler has to be attached before DataBind, or it will not run for the items
 				// being created.
 				repeater.ItemCreated += new RepeaterItemEventHandler(this.repeater_ItemCreated);
