@@ -8,7 +8,7 @@ using Xunit;
 namespace Telerik.Testimonials.Tests
 {
 	/// <summary>
-	/// The page jobs, driven over HTTP on the example site. The site's store is shared, so each
+	/// The pages, driven over HTTP on the example site. The site's store is shared, so each
 	/// test names its own testimonials with a fresh token.
 	/// </summary>
 	public class SiteTests : IClassFixture<Site>
