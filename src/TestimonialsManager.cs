@@ -147,21 +147,9 @@ namespace Telerik.Testimonials
 		public static void AutoResizeImage(int width, Guid pictureId, LibraryManager libraryManager)
 		{
 			IContent imageContent = libraryManager.GetContent(pictureId);
-			Image image = Image.FromStream(new MemoryStream((byte[])imageContent.Content));
-			int height = width * image.Height / image.Width;
-			if (image.Width > width)
-			{
-				Image thumbnail = ImagesHelper.GenerateThumbnail(width, height, image, true, true);
-				image.Dispose();
-				image = thumbnail;
-			}
-
-			MemoryStream outStream = new MemoryStream();
-			ImagesHelper.SaveImageToStream(image, outStream, imageContent.MimeType);
-			image.Dispose();
 
 			// update the image
-			imageContent.Content = outStream.ToArray();
+			imageContent.Content = AutoResizeImage(width, imageContent.MimeType, new MemoryStream((byte[])imageContent.Content));
 
 			libraryManager.SaveContent(imageContent);
 		}
